@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class mainmenu: MonoBehaviour {
+	public void Play () {
+		// The delay matches the half-second fade, so loading starts once black.
+		Invoke("Load",.5f);
+		NeoFader.toBlack(.5f);
+	}
+
+	public void Benchmark () {
+		Invoke("LoadBM",.5f);
+	}
+
+	public void Load () {
+		SceneManager.LoadSceneAsync("main");
+		// Additive, so enabler loads alongside main.
+		SceneManager.LoadScene("enabler", LoadSceneMode.Additive);
+	}
+
+	public void LoadBM () {
+		SceneManager.LoadSceneAsync("benchmark");
+		NeoFader.toBlack(.5f);
+	}
+
+	public void Quit () {
+		Application.Quit ();
+	}
+}

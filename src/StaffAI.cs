@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using MLSpace;
 using UnityEngine;
 using System;
-using UnityEngine.AI;
 
 /// <summary>
 /// Tick sets nextState every tickDelay seconds. Chase, Idle and Attack act on it, and each ends by

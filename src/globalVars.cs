@@ -1,6 +1,5 @@
 using UnityStandardAssets.Characters.FirstPerson;
 using UnityEngine;
-using TMPro;
 
 /// <summary>
 /// Copies inspector references into static fields so any script can reach them without a lookup.

@@ -43,7 +43,7 @@ public class infotext : MonoBehaviour {
 	/// w is the delay before showing, e the base stay time, b blocks the next hint, p plays sound
 	/// s.
 	/// </summary>
-	public void Show(float w, string t, float e, bool b, bool p, AudioClip s) {
+	public void Show(float w, string t, float e, bool b = false, bool p = false, AudioClip s = null) {
 		blockNext = b;
 		waitTime = w;
 		text = t;

@@ -68,7 +68,7 @@ public static class Host
     static KeyCode Key(string name) => Input.KeyByName(name);
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-    static GameObject Named(string name) => GameObject.Find(name) ?? throw new ArgumentException("no object named " + name);
+    static GameObject Named(string name) => Engine.Named(name) ?? throw new ArgumentException("no object named " + name);
 
     /// <summary>Turns the player and its camera so the camera looks at the object, as the user aims.</summary>
     static string Face(string name)

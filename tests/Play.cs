@@ -13,6 +13,13 @@ static class Play
         Host.Start(scene);
     }
 
+    /// <summary>Main scene, past the splash (it stops time at 6.5 s until Space).</summary>
+    public static void StartMain()
+    {
+        Start("main");
+        Do("wait 6.6", "press Space");
+    }
+
     /// <summary>Runs the commands; returns the last answer.</summary>
     public static string Do(params string[] commands)
     {

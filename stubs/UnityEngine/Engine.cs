@@ -61,6 +61,9 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>The scene's object of that name, active or not.</summary>
+        public static GameObject Named(string name) => objects.Find(g => g.name == name && !g.destroyed);
+
         /// <summary>Runs frames for that much real time.</summary>
         public static void Run(float seconds)
         {

@@ -392,7 +392,7 @@ public static class Scenes
         GameObject secretDoor = Obj("Secret Door", null, 0, 1, 6);
         secretDoor.SetActive(false);
         Action(Prop("ToggleButton", 3, 0.3f, "Interactive"), interactAction.IAction.Toggle, shelfLight);
-        interactAction once = Action(Prop("OnceButton", 4, 0.3f, "Interactive"), interactAction.IAction.Activate, secretDoor);
+        interactAction once = Action(Prop("OnceButton", 4, 0.3f, "Interactive"), interactAction.IAction.Toggle, secretDoor);
         once.onlyOnce = true;
         once.addTag = true;
         once.tagToAdd = "Pressed";
@@ -456,7 +456,7 @@ public static class Scenes
         Add<collisionSoundsStatic>(box).clip = new AudioClip("thud");
 
         // Staff: the prefab the spawner and the developer keys copy, and the scene's own.
-        GameObject idle = Obj("IdlePoint", null, 0, 1, -4);
+        GameObject idle = Obj("IdlePoint", null, -0.5f, 1, -3.16f);
         ss.staff = Engine.Prefab(Staff(Vector3.zero, idle));
         ss.spawnCount = 3;
         Staff(new Vector3(0, 1, -12), idle);
@@ -551,17 +551,17 @@ public static class Scenes
         return go;
     }
 
-    /// <summary>A lamp's light, sparks and shade with its own material.</summary>
+    /// <summary>A lamp: its shade with its own material and the light inside, and its sparks.</summary>
     static powerCheckOnly Lamp(GameObject go)
     {
         powerCheckOnly pc = Add<powerCheckOnly>(go);
-        GameObject light = Obj("LampLight", go, 0, 0.5f, 0);
-        pc.lamp = Add<Light>(light);
-        pc.lamp.enabled = false;
-        pc.sparks = Obj("Sparks", go);
-        pc.sparks.SetActive(false);
-        pc.rend = Add<MeshRenderer>(Obj("LampShade", go, 0, 0.3f, 0));
+        GameObject shade = Obj(go.name + " Shade", go, 0, 0.3f, 0);
+        pc.rend = Add<MeshRenderer>(shade);
         pc.rend.material = new Material("Lamp Glass");
+        pc.lamp = Add<Light>(Obj(go.name + " Light", shade, 0, 0.2f, 0));
+        pc.lamp.enabled = false;
+        pc.sparks = Obj(go.name + " Sparks", go);
+        pc.sparks.SetActive(false);
         pc.radius = 1;
         return pc;
     }

@@ -461,12 +461,12 @@ public static class Scenes
         ss.spawnCount = 3;
         Staff(new Vector3(0, 1, -12), idle);
 
-        // The self-building store, far out on z, and its helpers.
+        // The self-building store, out on z, and its helpers.
         GameObject[] storeModules = { StoreModule("Aisle Module"), StoreModule("Showroom Module") };
         Add<nodeVars>(Obj("NodeVars")).modulesArray = storeModules;
         GameObject nodePrefab = Engine.Prefab(StoreNode(Vector3.zero));
         nodePrefab.GetComponent<nodeSpawn>().node = nodePrefab;
-        StoreNode(new Vector3(0, 5, 200)).GetComponent<nodeSpawn>().node = nodePrefab;
+        StoreNode(new Vector3(0, 5, 50)).GetComponent<nodeSpawn>().node = nodePrefab;
         Add<mainSpawner>(Obj("Hallway Spawner")).hallway = Engine.Prefab(Obj("Hallway"));
         RandomSpawner rs = Add<RandomSpawner>(Obj("Display Spawner"));
         rs.template = Engine.Prefab(Obj("Display")).transform;

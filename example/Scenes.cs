@@ -183,12 +183,14 @@ public static class Scenes
         later.action = activateAfterLevelTime.actionEnum.enable;
         later.levelTime = 5;
 
-        GameObject poster = Obj("Poster", null, 0, 2, 7);
-        toggler tg = Add<toggler>(Obj("Poster Toggler"));
-        tg.GO = poster;
-        tg.onStart = true;
-        tg.onEnable = true;
-        tg.action = toggler.actionEnum.toggle;
+        toggler onStart = Add<toggler>(Obj("Poster Toggler"));
+        onStart.GO = Obj("Poster", null, 0, 2, 7);
+        onStart.onStart = true;
+        onStart.action = toggler.actionEnum.toggle;
+        toggler onEnable = Add<toggler>(Obj("Sale Light Toggler"));
+        onEnable.GO = Obj("Sale Light", null, 2, 3, 7);
+        onEnable.onEnable = true;
+        onEnable.action = toggler.actionEnum.disable;
 
         GameObject shelf = Obj("Display Shelf", null, 5, 0, 8);
         foreach (string holder in new[] { "Box Holder", "Locked Holder" })

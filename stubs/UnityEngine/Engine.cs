@@ -22,7 +22,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo[]> methodCache = new Dictionary<(Type, string), MethodInfo[]>();
         static List<GameObject> collecting;
         static double fixedAccum;
-        static int frame;
+        static int frame, created;
 
         /// <summary>Set by Application.Quit; the host ends then.</summary>
         public static bool quit;
@@ -48,7 +48,7 @@ namespace UnityEngine
             PlayerPrefs.values.Clear();
             RenderSettings.skybox = null;
             Random.InitState(0);
-            fixedAccum = 0; frame = 0; quit = false;
+            fixedAccum = 0; frame = created = 0; quit = false;
         }
 
         /// <summary>Loads a scene at once, as the program's first scene.</summary>
@@ -112,16 +112,17 @@ namespace UnityEngine
         {
             for (int pass = 0; pass < 10; pass++)
             {
-                bool any = false;
-                foreach (MonoBehaviour b in behaviours.ToArray())
+                List<MonoBehaviour> pending = behaviours.FindAll(b => !b.started && b.awoken && !b.destroyed && b.isActiveAndEnabled);
+                if (pending.Count == 0) break;
+                // Objects start in the order they were created (a stable sort keeps each object's components in order).
+                pending = new List<MonoBehaviour>(System.Linq.Enumerable.OrderBy(pending, b => b.go.serial));
+                foreach (MonoBehaviour b in pending)
                 {
-                    if (b.started || !b.awoken || b.destroyed || !b.isActiveAndEnabled) continue;
+                    if (b.started || b.destroyed || !b.isActiveAndEnabled) continue;
                     b.started = true;
-                    any = true;
                     object r = Call(b, "Start");
                     if (r is IEnumerator e) StartCoroutine(b, e);
                 }
-                if (!any) break;
             }
         }
 
@@ -135,6 +136,7 @@ namespace UnityEngine
 
         internal static void Register(GameObject go)
         {
+            go.serial = created++;
             objects.Add(go);
             collecting?.Add(go);
         }

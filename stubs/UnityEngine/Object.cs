@@ -62,6 +62,8 @@ namespace UnityEngine
         internal Transform m_Transform;
         internal bool m_Active = true;
         internal bool prefab, dontDestroy;
+        /// <summary>The order of creation, which is the order of Start.</summary>
+        internal int serial;
 
         /// <summary>A prefab, or a child of one: it only serves Instantiate.</summary>
         internal bool isPrefab => prefab || m_Transform.m_Parent != null && m_Transform.m_Parent.gameObject.isPrefab;

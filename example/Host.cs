@@ -75,6 +75,7 @@ public static class Host
     {
         GameObject target = Named(name);
         Camera cam = Camera.main;
+        if (cam == null || cam.transform.parent == null) return "error: no player camera in this scene";
         Transform player = cam.transform.parent;
         BoxCollider col = target.GetComponent<BoxCollider>();
         Vector3 aim = col != null ? target.transform.TransformPoint(col.center) : target.transform.position;

@@ -47,6 +47,8 @@ namespace UnityEngine
             Input.Reset();
             PlayerPrefs.values.Clear();
             RenderSettings.skybox = null;
+            QualitySettings.SetQualityLevel(2);
+            Application.targetFrameRate = -1;
             Random.InitState(0);
             fixedAccum = 0; frame = created = 0; quit = false;
         }

@@ -52,11 +52,7 @@ public static class Scenes
 
     static GameObject Prop(string name, int slot, float size, params string[] tags) => Box(name, null, Ring(slot), Vector3.one * size, tags);
 
-    static RectTransform Rect(string name, GameObject parent)
-    {
-        RectTransform r = Obj(name, parent).AddComponent<RectTransform>();
-        return r;
-    }
+    static RectTransform Rect(string name, GameObject parent) => Obj(name, parent).AddComponent<RectTransform>();
 
     static Text Label(string name, GameObject parent, string text)
     {

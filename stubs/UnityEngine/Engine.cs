@@ -14,7 +14,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-        internal static readonly List<Timer> timers = new List<Timer>();
+        static readonly List<Timer> timers = new List<Timer>();
         static readonly List<Routine> routines = new List<Routine>();
         static readonly List<(Object obj, double due)> destroys = new List<(Object, double)>();
         static readonly List<(string name, bool additive)> loads = new List<(string, bool)>();
@@ -31,7 +31,7 @@ namespace UnityEngine
         /// <summary>Where the log lines go as they happen (the console by default).</summary>
         public static Action<string> output = Console.WriteLine;
 
-        internal sealed class Timer { public MonoBehaviour owner; public string method; public double due; public float rate; }
+        sealed class Timer { public MonoBehaviour owner; public string method; public double due; public float rate; }
         sealed class Routine { public MonoBehaviour owner; public IEnumerator it; public int kind; public double until; public int frame; }
         const int NextFrame = 0, Seconds = 1, Fixed = 2, EndOfFrame = 3;
 
@@ -342,8 +342,6 @@ namespace UnityEngine
             Step(r);
             return new Coroutine();
         }
-
-        internal static void StopCoroutines(MonoBehaviour owner) => routines.RemoveAll(r => r.owner == owner);
 
         static void Step(Routine r)
         {

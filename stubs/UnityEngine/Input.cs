@@ -50,12 +50,8 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static bool GetKey(string name) => GetKey(KeyByName(name));
         public static bool GetKeyDown(string name) => GetKeyDown(KeyByName(name));
-        public static bool GetKeyUp(string name) => GetKeyUp(KeyByName(name));
-        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0;
     }
 }

@@ -197,16 +197,14 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public void Invoke(string methodName, float time) => Engine.AddTimer(this, methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddTimer(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.CancelTimers(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelTimers(this, methodName);
-        public bool IsInvoking(string methodName) => Engine.timers.Exists(t => t.owner == this && t.method == methodName);
         public static void print(object message) => Debug.Log(message);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform m_Parent;
         internal readonly List<Transform> children = new List<Transform>();
@@ -222,9 +220,6 @@ namespace UnityEngine
 
         public Transform parent { get => m_Parent; set => SetParent(value); }
         public Transform root => m_Parent is null ? this : m_Parent.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
-        public IEnumerator GetEnumerator() => children.GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);
 
@@ -263,7 +258,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
@@ -276,7 +270,6 @@ namespace UnityEngine
 
         public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(x, y, z);
         public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
-        public void LookAt(Transform target) => LookAt(target.position);
 
         /// <summary>A child by name, or a path of names split by '/'.</summary>
         public Transform Find(string n)

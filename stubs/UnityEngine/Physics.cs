@@ -32,7 +32,6 @@ namespace UnityEngine
         internal virtual Vector3 LocalCenter => Vector3.zero;
         internal virtual Vector3 LocalSize => Vector3.one;
         internal bool Live => enabled && !destroyed && !go.isPrefab && go.activeInHierarchy;
-        internal bool HasBody => this is CharacterController || attachedRigidbody != null;
 
         internal Box WorldBox(Vector3 shift)
         {
@@ -63,7 +62,6 @@ namespace UnityEngine
         public Vector3 center;
         public float radius = 0.5f;
         public float height = 2;
-        public bool isGrounded = true;
 
         internal override Vector3 LocalCenter => center;
         internal override Vector3 LocalSize => new Vector3(radius * 2, height, radius * 2);
@@ -102,10 +100,6 @@ namespace UnityEngine
     {
         public Vector3 relativeVelocity;
         public Collider collider;
-
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     /// <summary>An oriented box: centre, axes and half sizes.</summary>
@@ -239,14 +233,17 @@ namespace UnityEngine
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
             => Live().FindAll(c => Hits(c, layerMask, q) && c.WorldBox(Vector3.zero).Overlaps(position, radius)).ToArray();
 
-        static bool Pass(Collider a, Collider b)
+        /// <summary>Whether two colliders can touch: other objects, layers not ignored, not parts of one body.</summary>
+        static bool Pass(Collider a, Collider b, Dictionary<Collider, Rigidbody> body)
             => a != b && a.gameObject != b.gameObject && !ignored[a.gameObject.layer, b.gameObject.layer]
-               && (a.attachedRigidbody == null || a.attachedRigidbody != b.attachedRigidbody);
+               && (body[a] == null || body[a] != body[b]);
 
         /// <summary>One physics step: bodies move, then contacts are found and reported.</summary>
         internal static void Step()
         {
             List<Collider> live = Live();
+            var body = new Dictionary<Collider, Rigidbody>();
+            foreach (Collider c in live) body[c] = c.attachedRigidbody;
             var now = new Dictionary<(Collider, Collider), Vector3>();
             bodies.RemoveAll(b => b.destroyed);
 
@@ -265,13 +262,15 @@ namespace UnityEngine
                     bool blocked = false;
                     foreach (Collider own in live)
                     {
-                        if (own.isTrigger || own.attachedRigidbody != rb) continue;
+                        if (own.isTrigger || body[own] != rb) continue;
                         Box before = own.WorldBox(Vector3.zero), after = own.WorldBox(move);
                         foreach (Collider other in live)
                         {
-                            if (other.isTrigger || !Pass(own, other) || !after.Overlaps(other.WorldBox(Vector3.zero)) || before.Overlaps(other.WorldBox(Vector3.zero))) continue;
+                            if (other.isTrigger || !Pass(own, other, body)) continue;
+                            Box ob = other.WorldBox(Vector3.zero);
+                            if (!after.Overlaps(ob) || before.Overlaps(ob)) continue;
                             blocked = true;
-                            now[Key(own, other)] = rb.velocity - (other.attachedRigidbody?.velocity ?? Vector3.zero);
+                            now[Key(own, other)] = rb.velocity - (body[other]?.velocity ?? Vector3.zero);
                         }
                     }
                     if (!blocked) rb.transform.position += move;
@@ -283,11 +282,11 @@ namespace UnityEngine
             foreach (Collider c in live) boxes[c] = c.WorldBox(Vector3.zero);
             foreach (Collider a in live)
             {
-                if (!a.HasBody) continue;
+                if (!(a is CharacterController) && body[a] == null) continue;
                 foreach (Collider b in live)
                 {
-                    if (!Pass(a, b) || now.ContainsKey(Key(a, b)) || !boxes[a].Overlaps(boxes[b])) continue;
-                    now[Key(a, b)] = (a.attachedRigidbody?.velocity ?? Vector3.zero) - (b.attachedRigidbody?.velocity ?? Vector3.zero);
+                    if (!Pass(a, b, body) || now.ContainsKey(Key(a, b)) || !boxes[a].Overlaps(boxes[b])) continue;
+                    now[Key(a, b)] = (body[a]?.velocity ?? Vector3.zero) - (body[b]?.velocity ?? Vector3.zero);
                 }
             }
 

@@ -14,9 +14,7 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float fraction;
-        public float distance;
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
@@ -56,7 +54,6 @@ namespace UnityEngine
         }
 
         public void SetPath(int index, Vector2[] points) => paths[index] = (Vector2[])points.Clone();
-        public Vector2[] GetPath(int index) => (Vector2[])paths[index].Clone();
 
         internal override List<Vector2[]> WorldPaths()
         {
@@ -95,8 +92,7 @@ namespace UnityEngine
                     }
                 }
                 if (float.IsPositiveInfinity(best)) continue;
-                Vector2 point = start + (end - start) * best;
-                hits.Add(new RaycastHit2D { collider = c, fraction = best, point = point, distance = (point - start).magnitude });
+                hits.Add(new RaycastHit2D { collider = c, fraction = best });
             }
             hits.Sort((a, b) => a.fraction.CompareTo(b.fraction));
             return hits.ToArray();

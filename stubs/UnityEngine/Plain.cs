@@ -33,12 +33,11 @@ namespace UnityEngine
         /// <summary>What it played last, and how many sounds it has played.</summary>
         public AudioClip lastPlayed;
         public int playCount;
-        public bool isPlaying;
 
         public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1);
-        public void PlayOneShot(AudioClip c, float volumeScale) { lastPlayed = c; playCount++; isPlaying = true; }
-        public void Play() => PlayOneShot(clip);
-        public void Stop() => isPlaying = false;
+        public void PlayOneShot(AudioClip c, float volumeScale) { lastPlayed = c; playCount++; }
+        /// <summary>No sound plays here, so there is nothing to stop.</summary>
+        public void Stop() { }
     }
 
     public class Animator : Behaviour
@@ -55,11 +54,7 @@ namespace UnityEngine
         public bool Play(string animation) { clip = animation; return true; }
     }
 
-    public class Light : Behaviour
-    {
-        public float intensity = 1;
-        public Color color = Color.white;
-    }
+    public class Light : Behaviour { }
 
     public class Renderer : Component
     {

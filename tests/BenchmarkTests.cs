@@ -19,7 +19,9 @@ public class BenchmarkTests
         Assert.Equal(0, Time.timeScale);
         Assert.InRange(Floors(), 2000, 2100);
         Assert.Equal(800, bar.sizeDelta.x);
-        Assert.Matches(new Regex(@"^Result: It took <b>\d+\.\d\d</b> seconds to generate 2000 level tiles\.$"), Play.Get<Text>("Status").text);
+        Match result = Regex.Match(Play.Get<Text>("Status").text, @"^Result: It took <b>(\d+\.\d\d)</b> seconds to generate 2000 level tiles\.$");
+        Assert.True(result.Success);
+        Assert.True(float.Parse(result.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) > 0);
         Play.Do("press I");
         Assert.Equal(Floors().ToString(), Engine.log[Engine.log.Count - 1]);
     }

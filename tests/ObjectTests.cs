@@ -94,6 +94,7 @@ public class ObjectTests
         Play.Do("face Chair", "wait 0.4", "press Mouse1", "face Shelf Light", "wait 0.1", "press Mouse2", "wait 0.05");
         Vector3 view = globalVars.PCAM.transform.forward;
         Assert.Equal(5000 / 0.75f * 4 / 5 * 0.02f, Vector3.Dot(body.velocity, view), 0);
+        Assert.Single(Named("PortableLamp").GetComponents<Rigidbody>());
     }
 
     [Fact]
@@ -116,6 +117,7 @@ public class ObjectTests
     public void HidingRollsItsChanceAndComesOut()
     {
         Play.StartMain();
+        Random.InitState(1);
         Play.Do("face Debug Spawn A", "press H");
         Assert.False(Play.Get<hide>("Camera").hidden);
         hideObject wardrobe = Play.Get<hideObject>("Wardrobe");
@@ -211,6 +213,7 @@ public class ObjectTests
     public void ACartIsSpawnedWhenTheRollIsUnderTheChance()
     {
         Play.Start("main");
+        Random.InitState(0);
         cartSpawn cs = Play.Get<cartSpawn>("GameManager");
         Play.Do("wait 0.1");
         Assert.Null(GameObject.Find("Cart(Clone)"));
@@ -230,7 +233,9 @@ public class ObjectTests
         Assert.Equal("Punch", Play.Get<Animation>("Hands").clip);
 
         Play.Do("face Chair", "press Mouse1", "face PhysicsZone", "hold W", "wait 1.2", "release W");
-        Assert.Equal(2, Named("Chair").GetComponents<Rigidbody>().Length);
+        Assert.Single(Named("Chair").GetComponents<Rigidbody>());
+        Assert.True(globalVars.isHolding);
+        Assert.Equal(new Vector3(0, 0, 2), Named("Chair").transform.localPosition);
 
         AudioSource thud = Play.Get<AudioSource>("Falling Box");
         Assert.Equal("thud", thud.lastPlayed.name);

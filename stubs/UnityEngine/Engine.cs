@@ -49,7 +49,7 @@ namespace UnityEngine
             RenderSettings.skybox = null;
             QualitySettings.SetQualityLevel(2);
             Application.targetFrameRate = -1;
-            Random.InitState(0);
+            Random.InitState(Environment.TickCount);
             fixedAccum = 0; frame = created = 0; quit = false;
         }
 
@@ -416,7 +416,8 @@ namespace UnityEngine
     public static class Time
     {
         public const float fixedDeltaTime = 0.02f;
-        internal static double now, realtime, levelStart;
+        internal static double now, levelStart;
+        static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
         internal static bool inFixed;
 
         public static float timeScale = 1;
@@ -428,11 +429,12 @@ namespace UnityEngine
         public static float deltaTime => inFixed ? fixedDeltaTime : frameDelta;
         public static float time => (float)now;
         public static float timeSinceLevelLoad => (float)(now - levelStart);
-        public static float realtimeSinceStartup => (float)realtime;
+        /// <summary>The real clock since the start, unscaled and not simulated.</summary>
+        public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
 
-        internal static void BeginFrame() { frameCount++; realtime += 1 / 60.0; now += frameDelta; }
+        internal static void BeginFrame() { frameCount++; now += frameDelta; }
         internal static void LevelLoaded() => levelStart = now;
-        internal static void Reset() { now = realtime = levelStart = 0; frameCount = 0; timeScale = 1; inFixed = false; }
+        internal static void Reset() { now = levelStart = 0; clock.Restart(); frameCount = 0; timeScale = 1; inFixed = false; }
     }
 
     public static class Debug

@@ -185,10 +185,10 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Seeded once per start, so every run is repeatable.</summary>
+    /// <summary>Seeded anew at each start, as the engine does; InitState makes the rolls repeatable.</summary>
     public static class Random
     {
-        static System.Random rng = new System.Random(0);
+        static System.Random rng = new System.Random();
 
         public static void InitState(int seed) { rng = new System.Random(seed); }
 

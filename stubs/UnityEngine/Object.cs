@@ -113,6 +113,12 @@ namespace UnityEngine
                 m_Transform = rt;
                 return rt;
             }
+            if (type == typeof(Rigidbody) && GetComponent(type) != null)
+            {
+                // As in the engine, an object holds one Rigidbody at most.
+                Debug.LogError("Can't add component 'Rigidbody' to " + name + " because such a component is already added to the game object!");
+                return null;
+            }
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
             components.Add(c);

@@ -481,7 +481,7 @@ public static class Scenes
         pather.player = player.transform;
         Obstacle("Obstacle", new Vector3(-30, 1, 0));
         GameObject avoider = Obj("Avoider", null, 60, 1, 0);
-        localAvoidance la = Add<localAvoidance>(avoider);
+        localAvoidance la = Add<localAvoidance>(Obj("Scanner", avoider, 0, 0, 0));
         la.rayAmount = 8;
         localAvoidanceMover lam = Add<localAvoidanceMover>(avoider);
         lam.LAS = la;
@@ -581,6 +581,7 @@ public static class Scenes
     {
         GameObject go = Box("Staff", null, pos, new Vector3(0.8f, 2, 0.8f), "HP");
         go.tag = "Staff";
+        Add<Rigidbody>(go).isKinematic = true;
         staffAudio sa = Add<staffAudio>(go);
         sa.AS = Add<AudioSource>(go);
         sa.StepAS = Add<AudioSource>(go);

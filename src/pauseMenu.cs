@@ -97,11 +97,13 @@ public class pauseMenu : MonoBehaviour {
 
     /// <summary>
     /// Flips the menu, then sets time scale, depth of field and player control from the new menu
-    /// state. It leaves paused and globalVars.isPaused unchanged.
+    /// state.
     /// </summary>
     public void PauseToggle()
     {
         pauseMenuGO.active = !pauseMenuGO.active;
+        paused = pauseMenuGO.active;
+        globalVars.isPaused = pauseMenuGO.active;
         SetTimeScale();
         FPSCam.GetComponent<DepthOfFieldDeprecated>().enabled = pauseMenuGO.active;
         player.GetComponent<FirstPersonController>().enabled = !pauseMenuGO.active;

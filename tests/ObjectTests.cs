@@ -114,6 +114,19 @@ public class ObjectTests
     }
 
     [Fact]
+    public void TheBrokenWireHurtsAStaffInsideUntilItIsGone()
+    {
+        Play.StartMain();
+        Named("IdlePoint").transform.position = Named("Broken Wire").transform.position;
+        staffHP staff = Play.Get<staffHP>("Staff");
+        Play.Do("wait 2.5");
+        Assert.InRange(staff.HP, 5, 25);
+        Assert.Equal("staff hurt", staff.AS.lastPlayed.name);
+        Play.Do("wait 3");
+        Assert.Null(Named("Staff"));
+    }
+
+    [Fact]
     public void HidingRollsItsChanceAndComesOut()
     {
         Play.StartMain();

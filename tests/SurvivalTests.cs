@@ -212,9 +212,14 @@ public class SurvivalTests
         Assert.Null(GameObject.Find("PauseMenu"));
         Assert.Equal(1, Time.timeScale);
         Assert.True(globalVars.FPC.enabled);
-        Play.Do("press Escape", "wait 0.05", "press Escape", "wait 0.05");
-        Assert.Equal(0.1f, Time.timeScale);
-        Play.Do("button Resume", "press LeftShift", "wait 0.6");
+        Play.Do("face Crate", "press E", "press Space", "wait 0.6");
+        Assert.Equal("Nothing to do here.", Label("InfoText"));
+        Assert.Null(GameObject.Find("Menu"));
+        Play.Do("press Escape", "wait 0.05");
+        Assert.NotNull(GameObject.Find("PauseMenu"));
+        Play.Do("button Resume");
+        Assert.Equal(1, Time.timeScale);
+        Play.Do("press Escape", "wait 0.05", "press LeftShift", "wait 0.6");
         Assert.True(Engine.quit);
 
         Play.Start("main");

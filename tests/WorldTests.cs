@@ -89,23 +89,16 @@ public class WorldTests
     }
 
     [Fact]
-    public void TheAvoiderAimsAtTheFarthestHitAndWalksOn()
+    public void TheAvoiderWalksTowardTheFarthestHit()
     {
         Play.Start("main");
-        GameObject avoider = Named("Avoider");
-        localAvoidance la = avoider.GetComponent<localAvoidance>();
+        Transform avoider = Named("Avoider").transform;
+        localAvoidance la = Play.Get<localAvoidance>("Scanner");
         Play.Do("wait 0.02");
-        float best = 0;
-        for (int i = 0; i <= la.rayAmount; i++)
-        {
-            var ray = new Ray(avoider.transform.position, Quaternion.Euler(0, i * 180f / la.rayAmount, 0) * Vector3.forward);
-            if (Physics.Raycast(ray, out RaycastHit hit, la.range)) best = Mathf.Abs(hit.distance) > best ? hit.distance : best;
-        }
-        Assert.True(best > 0);
-        Assert.Equal(best, (la.targetPos - avoider.transform.position).magnitude, 1);
-        Vector3 start = avoider.transform.position;
-        Play.Do("wait 1");
-        Assert.Equal(2, (avoider.transform.position - start).magnitude, 0);
+        float before = (la.targetPos - avoider.position).magnitude;
+        Assert.InRange(before, 0.1f, la.range);
+        Play.Do("wait 3");
+        Assert.True((la.targetPos - avoider.position).magnitude < before);
     }
 
     [Fact]

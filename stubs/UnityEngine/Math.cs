@@ -188,7 +188,7 @@ namespace UnityEngine
     /// <summary>Seeded anew at each start, as the engine does; InitState makes the rolls repeatable.</summary>
     public static class Random
     {
-        static System.Random rng = new System.Random();
+        static System.Random rng = new System.Random(0);
 
         public static void InitState(int seed) { rng = new System.Random(seed); }
 

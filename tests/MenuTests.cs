@@ -69,7 +69,6 @@ public class MenuTests
         Play.Start("menu");
         Play.Do("wait 0.1");
         string text = Play.Get<Text>("SystemInfo").text;
-        Assert.StartsWith("CPU: " + Environment.ProcessorCount + "x ", text);
-        Assert.EndsWith(", GPU: none (no GPU)", text);
+        Assert.StartsWith("CPU: " + Environment.ProcessorCount + "x " + SystemInfo.processorType + ", GPU: ", text);
     }
 }

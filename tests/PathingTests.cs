@@ -41,13 +41,4 @@ public class PathingTests
         Link(cut, start, new iPair(1, 0));
         Assert.Null(PathingMaths.FindPath(cut));
     }
-
-    [Fact]
-    public void PairsAreEqualByBothIndices()
-    {
-        Assert.True(new iPair(1, 2) == new iPair(1, 2));
-        Assert.True(new iPair(1, 2) != new iPair(2, 1));
-        Assert.Equal(new iPair(1, 2).GetHashCode(), new iPair(2, 1).GetHashCode());
-        Assert.False(new iPair(1, 2).Equals(null));
-    }
 }

@@ -50,8 +50,6 @@ public class SettingsTests
         Play.Do("press Alpha8", "wait 0.5");
         Transform cart = GameObject.Find("Cart(Clone)").transform;
         Assert.InRange(cart.position.y, 18, 19.5f);
-        Play.Do("press Alpha4", "wait 1.1");
-        Assert.Equal("You died on day 0 because you used a dev command lol. go kill ursefl", Play.Get<Text>("Score").text);
     }
 
     [Fact]

@@ -9,7 +9,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
     {
         public float m_WalkSpeed = 5;
         public float m_RunSpeed = 10;
-        public float m_Sensitivity = 2;
+        const float m_Sensitivity = 2;
 
         CharacterController m_CharacterController;
         Camera m_Camera;

@@ -421,20 +421,18 @@ namespace UnityEngine
         internal static bool inFixed;
 
         public static float timeScale = 1;
-        public static int frameCount;
 
         internal static float frameDelta => timeScale / 60f;
 
         /// <summary>Inside FixedUpdate it is the fixed step, as in Unity.</summary>
         public static float deltaTime => inFixed ? fixedDeltaTime : frameDelta;
-        public static float time => (float)now;
         public static float timeSinceLevelLoad => (float)(now - levelStart);
         /// <summary>The real clock since the start, unscaled and not simulated.</summary>
         public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
 
-        internal static void BeginFrame() { frameCount++; now += frameDelta; }
+        internal static void BeginFrame() { now += frameDelta; }
         internal static void LevelLoaded() => levelStart = now;
-        internal static void Reset() { now = levelStart = 0; clock.Restart(); frameCount = 0; timeScale = 1; inFixed = false; }
+        internal static void Reset() { now = levelStart = 0; clock.Restart(); timeScale = 1; inFixed = false; }
     }
 
     public static class Debug

@@ -30,7 +30,6 @@ namespace UnityEngine
         /// <summary>A copy of a plain asset (Material); GameObjects and components copy their hierarchy.</summary>
         internal virtual Object Copy() => (Object)MemberwiseClone();
 
-        public static Object Instantiate(Object original) => Engine.Instantiate(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Instantiate(original, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Instantiate(original, position, rotation);
@@ -113,7 +112,7 @@ namespace UnityEngine
                 m_Transform = rt;
                 return rt;
             }
-            if (type == typeof(Rigidbody) && GetComponent(type) != null)
+            if (type == typeof(Rigidbody) && GetComponent<Rigidbody>() != null)
             {
                 // As in the engine, an object holds one Rigidbody at most.
                 Debug.LogError("Can't add component 'Rigidbody' to " + name + " because such a component is already added to the game object!");
@@ -127,7 +126,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { foreach (Component c in components) if (c is T t) return t; return default; }
-        public Component GetComponent(Type type) { foreach (Component c in components) if (type.IsInstanceOfType(c)) return c; return null; }
         public Component GetComponent(string type) { foreach (Component c in components) if (c.GetType().Name == type) return c; return null; }
 
         public T[] GetComponents<T>() { var list = new List<T>(); foreach (Component c in components) if (c is T t) list.Add(t); return list.ToArray(); }
@@ -170,15 +168,12 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
-        public string tag { get => go.tag; set => go.tag = value; }
 
         public bool CompareTag(string t) => go.tag == t;
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public Component GetComponent(string type) => go.GetComponent(type);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public void SendMessage(string methodName) => go.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component

@@ -16,9 +16,6 @@ namespace UnityEngine
     {
         public bool isTrigger;
         public bool enabled = true;
-        public PhysicMaterial sharedMaterial;
-
-        public PhysicMaterial material { get => sharedMaterial; set => sharedMaterial = value; }
 
         public Rigidbody attachedRigidbody
         {
@@ -78,7 +75,6 @@ namespace UnityEngine
         public Vector3 velocity;
         public float mass = 1;
         public bool isKinematic;
-        public bool useGravity = true;
         internal Vector3 acceleration;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
@@ -164,10 +160,8 @@ namespace UnityEngine
     {
         public const int AllLayers = ~0;
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int IgnoreRaycastLayer = 1 << 2;
 
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-        public static bool queriesHitTriggers = true;
 
         static readonly List<Collider> colliders = new List<Collider>();
         static readonly List<Rigidbody> bodies = new List<Rigidbody>();
@@ -194,7 +188,7 @@ namespace UnityEngine
         }
 
         static bool Hits(Collider c, int mask, QueryTriggerInteraction q)
-            => (mask & (1 << c.gameObject.layer)) != 0 && (!c.isTrigger || q == QueryTriggerInteraction.Collide || q == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
+            => (mask & (1 << c.gameObject.layer)) != 0 && (!c.isTrigger || q == QueryTriggerInteraction.Collide || q == QueryTriggerInteraction.UseGlobal);
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { ignored[layer1, layer2] = ignore; ignored[layer2, layer1] = ignore; }
         public static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignored[layer1, layer2];
@@ -250,7 +244,7 @@ namespace UnityEngine
             foreach (Rigidbody rb in bodies.ToArray())
             {
                 if (rb.isKinematic || rb.go.isPrefab || !rb.go.activeInHierarchy) { rb.acceleration = Vector3.zero; continue; }
-                rb.velocity += ((rb.useGravity ? gravity : Vector3.zero) + rb.acceleration) * Time.fixedDeltaTime;
+                rb.velocity += (gravity + rb.acceleration) * Time.fixedDeltaTime;
                 rb.acceleration = Vector3.zero;
                 // Each axis moves on its own, so a body slides along a floor and stops on the axis that is blocked.
                 for (int axis = 0; axis < 3; axis++)

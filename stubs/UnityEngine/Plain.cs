@@ -30,12 +30,11 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float pitch = 1, volume = 1, spatialBlend, maxDistance = 500;
-        /// <summary>What it played last, and how many sounds it has played.</summary>
+        /// <summary>What it played last.</summary>
         public AudioClip lastPlayed;
-        public int playCount;
 
         public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1);
-        public void PlayOneShot(AudioClip c, float volumeScale) { lastPlayed = c; playCount++; }
+        public void PlayOneShot(AudioClip c, float volumeScale) { lastPlayed = c; }
         /// <summary>No sound plays here, so there is nothing to stop.</summary>
         public void Stop() { }
     }

@@ -238,7 +238,7 @@ public static class Scenes
         Text score = Label("Score", death, "");
         death.SetActive(false);
         Animator damageFX = Add<Animator>(Rect("DamageFX", canvas).gameObject);
-        Image slot1 = Add<Image>(Rect("Slot (1)", canvas).gameObject), slot2 = Add<Image>(Rect("Slot (2)", canvas).gameObject);
+        foreach (string slot in new[] { "Slot (1)", "Slot (2)", "Slot (3)" }) Add<Image>(Rect(slot, canvas).gameObject);
         GameObject mapBig = Add<Image>(Rect("MapBig", canvas).gameObject).gameObject;
         mapBig.SetActive(false);
         GameObject mapSmall = Add<Image>(Rect("MapSmall", canvas).gameObject).gameObject;
@@ -322,7 +322,7 @@ public static class Scenes
         // The inventory: a first-person object for each item, named after it.
         GameObject invGO = Obj("Inventory", cam, 0, -0.2f, 0.6f);
         inventory inv = Add<inventory>(invGO);
-        inv.slots = new[] { "", "" };
+        inv.slots = new[] { "", "", "" };
         inv.sprites = new[] { new Sprite("apple"), new Sprite("key") };
         inv.emptySprite = new Sprite("empty");
         inv.objectsToActivate = new[] { "apple" };
@@ -398,6 +398,7 @@ public static class Scenes
         Action(Prop("DestroyBox", 6, 0.5f, "Interactive"), interactAction.IAction.Destroy, null);
         Prop("Crate", 7, 1);
         Pickup("KeyPickup", 8, "key", invPickup.destroyPickup.GO, false);
+        Pickup("SpareKeyPickup", 16, "key", invPickup.destroyPickup.hide, false).transform.position = Ring(16, 2) + Vector3.up * 1.5f;
         Pickup("ApplePickup", 9, "apple", invPickup.destroyPickup.hide, true);
         Action(Prop("DisableButton", 18, 0.3f, "Interactive"), interactAction.IAction.Disable, Obj("Sign Board", null, 0, 2, 7));
         Pickup("Note", 19, "key", invPickup.destroyPickup.script, false);
@@ -643,7 +644,7 @@ public static class Scenes
 
     static void Obstacle(string name, Vector3 pos)
     {
-        GameObject root = Obj(name, null, pos.x, pos.y, pos.z);
+        GameObject root = Obj(name, Obj("Obstacles"), pos.x, pos.y, pos.z);
         GameObject bounds = Obj("Bounds", root);
         bounds.transform.localScale = new Vector3(6, 2, 6);
         Add<MeshRenderer>(bounds);

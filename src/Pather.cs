@@ -146,7 +146,7 @@ public class Pather : MonoBehaviour
         List<List<Point>> newGraph = new List<List<Point>>();
         for (int i = 0; i < length; i++)
         {
-            Obstacle collided = colliders[i].transform.root.GetComponent<Obstacle>();
+            Obstacle collided = colliders[i].transform.parent.GetComponent<Obstacle>();
             newGraph.Add(new List<Point>());
 
             for (int j = 0; j < collided.convexHull.Count; j++)

@@ -106,7 +106,7 @@ public class StaffAI : MonoBehaviour
         yield return new WaitForSeconds(1.5f);
 
         attacking = false;
-        SHS.enabled = true;
+        SHS.enabled = false;
         Decide();
 
     }

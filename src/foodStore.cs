@@ -32,6 +32,7 @@ public class foodStore : MonoBehaviour {
 	public void RegenFood(){
 		// Restocking replaces any food not yet taken; an empty food array throws here.
 		chosenFood = food[Random.Range(0,food.Length)];
+		UpdateText();
 
 		Invoke ("RegenFood", 600); //Every 10 mins
 

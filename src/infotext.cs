@@ -66,9 +66,10 @@ public class infotext : MonoBehaviour {
 		
 		BG.GetComponent<Animation>().Play("IT-show");
 		label.text = text;
-		// Cancels a pending hide so a newer hint gets its full stay time, e.g. 2s at 1.15 stays
-		// 2.3s.
+		// Cancels a pending hide and clear so a newer hint gets its full stay time, e.g. 2s at 1.15
+		// stays 2.3s.
 		CancelInvoke ("ClearAnim");
+		CancelInvoke ("Clear");
 		Invoke("ClearAnim", (clearWaitTime*stayMultiplier));
 	}
 	

@@ -30,6 +30,9 @@ public class invPickup : MonoBehaviour {
 	}
 	
 	void OnPickup(){
+		// A full inventory leaves the pickup where it is.
+		if (System.Array.IndexOf(inv.slots, "") == -1)
+			return;
 		inv.Store(itemName);
 		Clear();
 		

@@ -38,9 +38,10 @@ public class inventory : MonoBehaviour
 	// Use this for initialization
 	public void Start () 
 	{
-		// Only two slot images are looked up, so only slots 0 and 1 can be shown.
+		// AssignSprite shows slots 0 to 2 on these images.
 		slot1 = GameObject.Find("Slot (1)").GetComponent<Image>();
 		slot2 = GameObject.Find("Slot (2)").GetComponent<Image>();
+		slot3 = GameObject.Find("Slot (3)").GetComponent<Image>();
 		AssignSprite(0);
 		AssignSprite(1);
 		
@@ -48,7 +49,8 @@ public class inventory : MonoBehaviour
 
 	public void Store (string name)
 	{
-		// IndexOf returns -1 when no slot is empty, which makes the write throw.
+		// IndexOf returns -1 when no slot is empty, which makes the write throw; invPickup checks
+		// for a free slot first.
 		firstEmpty = System.Array.IndexOf(slots, "");
 		slots[firstEmpty] = name;
 		// The label tracks the selected slot, not the slot just filled.
@@ -58,6 +60,9 @@ public class inventory : MonoBehaviour
 	}
 
 	public void Drop(){
+		// An empty slot has nothing to drop.
+		if (slots[lastSelected] == "")
+			return;
 		for(int i = 0; i < worldItems.Length; i++){
 			// Spawns the first world prefab whose name matches the selected item at this object's
 			// position.

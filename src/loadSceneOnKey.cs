@@ -29,15 +29,16 @@ public class loadSceneOnKey : MonoBehaviour {
     {
         if (Input.GetKeyDown(key) && ready)
         {
+            // One press loads the scene once.
+            ready = false;
             NeoFader.toBlack(fadeTime);
-            // Loads 1 s later whatever fadeTime is, so longer fades get cut short.
-            Invoke("LoadScene", 1f);
             print("loading scene, time scale is " + Time.timeScale);
 
-            // skipFade loads now, but the delayed load is still scheduled and will start a second
-            // load.
+            // skipFade loads now; otherwise the load starts when the fade is done.
             if (skipFade)
                 SceneManager.LoadSceneAsync(sceneToLoad);
+            else
+                Invoke("LoadScene", fadeTime);
         }
     }
 

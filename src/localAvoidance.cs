@@ -39,7 +39,7 @@ public class localAvoidance : MonoBehaviour
         if (test)
         {
             test = false;
-            Scan();
+            StartCoroutine(Test());
         }
         Scan();
     }

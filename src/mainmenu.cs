@@ -10,17 +10,18 @@ public class mainmenu: MonoBehaviour {
 
 	public void Benchmark () {
 		Invoke("LoadBM",.5f);
+		NeoFader.toBlack(.5f);
 	}
 
 	public void Load () {
-		SceneManager.LoadSceneAsync("main");
+		// Main loads at once, not asynchronously, so it does not unload enabler when it activates.
+		SceneManager.LoadScene("main");
 		// Additive, so enabler loads alongside main.
 		SceneManager.LoadScene("enabler", LoadSceneMode.Additive);
 	}
 
 	public void LoadBM () {
 		SceneManager.LoadSceneAsync("benchmark");
-		NeoFader.toBlack(.5f);
 	}
 
 	public void Quit () {

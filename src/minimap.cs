@@ -20,9 +20,9 @@ public class minimap : MonoBehaviour {
             mapSmall.SetActive(!mapSmall.active);
         }
 
-        if (Input.GetAxis("Mouse ScrollWheel") > 0)
+        // Zooming in stops before the size would drop to zero or below.
+        if (Input.GetAxis("Mouse ScrollWheel") > 0 && cam.orthographicSize > 6)
         {
-            // Zoom has no limits; the size can drop to zero or below.
             cam.orthographicSize -= 6;
         }
         else if (Input.GetAxis("Mouse ScrollWheel") < 0)

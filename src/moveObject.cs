@@ -186,12 +186,11 @@ public class moveObject : MonoBehaviour {
 	
 		colliders = Physics.OverlapBox(center, boxExtents);
 		foreach (Collider col in colliders ){
-			// && binds tighter than ||, so Physics tagged objects qualify even when they are GO
-			// itself.
+			// Portable or Physics tagged objects other than GO get a Rigidbody unless they have one.
 			if (col.gameObject != GO &&
-			 MultiTagsHelperMethods.HasTag(col.gameObject, "Portable")||
-			 MultiTagsHelperMethods.HasTag(col.gameObject, "Physics")){
-				// Adds a Rigidbody even when the object already has one.
+			 (MultiTagsHelperMethods.HasTag(col.gameObject, "Portable")||
+			 MultiTagsHelperMethods.HasTag(col.gameObject, "Physics")) &&
+			 col.gameObject.GetComponent<Rigidbody>() == null){
 				col.gameObject.AddComponent<Rigidbody>();
 			}
 		}

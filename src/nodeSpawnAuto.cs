@@ -32,6 +32,13 @@ public class nodeSpawnAuto : MonoBehaviour {
         GOs = GameObject.FindGameObjectsWithTag("floor");
         MCS.Progress(GOs.Length);
 
+        // Another node of the same wave may have filled this cell already; this one then goes.
+        if (Physics.Raycast(new Vector3(transform.localPosition.x, transform.localPosition.y + 0.5f, transform.localPosition.z), down, 5))
+        {
+            DestroyThis();
+            return;
+        }
+
         // Nothing spawns unless time scale is exactly 1. At any other scale, including after
         // Finish, the node does neither and stays.
         if (Time.timeScale == 1 && GOs.Length < targetAmount)

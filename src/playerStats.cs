@@ -79,6 +79,8 @@ public class playerStats : MonoBehaviour {
 	public void Die(string cause)
     {
         print("die called");
+        // Hunger stops with death, so starving does not call Die again.
+        CancelInvoke("Hunger");
         if (globalVars.isPaused)
         {
             // Unpauses before the pause menu is destroyed so time is not left frozen.

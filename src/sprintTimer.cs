@@ -36,7 +36,7 @@ public class sprintTimer : MonoBehaviour {
                 PS.ChangeEnergy(-0.001f);
             }
             else
-                FPC.m_RunSpeed = walkSpeed;
+                FPC.m_RunSpeed = walkSpeed * multiplier;
         }
         else
         {

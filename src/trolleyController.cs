@@ -88,7 +88,7 @@ public class trolleyController : MonoBehaviour {
         {  
             player.position = dropPos.position;
             player.parent = transform;
-            player.localEulerAngles = Vector3.forward;
+            player.localEulerAngles = Vector3.zero;
             globalVars.PCAM.transform.localEulerAngles = Vector3.zero;
             globalVars.FPC.enabled = false;
             globalVars.CC.enabled = false;

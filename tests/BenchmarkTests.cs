@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,9 +16,11 @@ public class BenchmarkTests
         RectTransform bar = GameObject.Find("ProgressBar").GetComponent<RectTransform>();
         Assert.InRange(bar.sizeDelta.x, 1, 799);
         Assert.Equal("Generating...", Play.Get<Text>("Status").text);
-        Play.Do("wait 6");
+        Play.Do("wait 7.5");
         Assert.Equal(0, Time.timeScale);
         Assert.InRange(Floors(), 2000, 2100);
+        var cells = new HashSet<Vector3>();
+        foreach (GameObject floor in GameObject.FindGameObjectsWithTag("floor")) Assert.True(cells.Add(floor.transform.position));
         Assert.Equal(800, bar.sizeDelta.x);
         Match result = Regex.Match(Play.Get<Text>("Status").text, @"^Result: It took <b>(\d+\.\d\d)</b> seconds to generate 2000 level tiles\.$");
         Assert.True(result.Success);

@@ -38,12 +38,16 @@ public class ObjectTests
         Play.Start("main");
         inventory inv = Play.Get<inventory>("Inventory");
         Play.Do("wait 0.1", "face KeyPickup", "press F", "face ApplePickup", "press F");
-        Assert.Equal(new[] { "key", "apple" }, inv.slots);
+        Assert.Equal(new[] { "key", "apple", "" }, inv.slots);
         Assert.Null(Named("KeyPickup"));
         Assert.False(Named("ApplePickup").GetComponent<MeshRenderer>().enabled);
         Assert.False(MultiTagsHelperMethods.HasTag(Named("ApplePickup"), "Interactive"));
         Assert.Equal(("key", "apple"), (Play.Get<Image>("Slot (1)").sprite.name, Play.Get<Image>("Slot (2)").sprite.name));
         Assert.Equal("KEY", Label("ItemLabel"));
+        Play.Do("face SpareKeyPickup", "press F", "press F");
+        Assert.Equal(new[] { "key", "apple", "key" }, inv.slots);
+        Assert.Equal("key", Play.Get<Image>("Slot (3)").sprite.name);
+        Assert.NotNull(Named("SpareKeyPickup"));
 
         Play.Do("press Alpha2");
         Assert.Equal(("APPLE", 612f), (Label("ItemLabel"), inv.selector.localPosition.x));
@@ -52,18 +56,21 @@ public class ObjectTests
         Assert.Equal(("KEY", 563.5f), (Label("ItemLabel"), inv.selector.localPosition.x));
         Assert.False(Named("apple").activeSelf);
         Play.Do("press Q");
-        Assert.Equal(new[] { "", "apple" }, inv.slots);
+        Assert.Equal(new[] { "", "apple", "key" }, inv.slots);
         Assert.Equal(inv.transform.position, GameObject.Find("key(Clone)").transform.position);
         Assert.Equal("empty", Play.Get<Image>("Slot (1)").sprite.name);
         Play.Do("press Alpha2", "press Mouse0");
         Assert.Equal(100, globalVars.PS.sat);
-        Assert.Equal(new[] { "", "" }, inv.slots);
+        Assert.Equal(new[] { "", "", "key" }, inv.slots);
+        Play.Do("press Alpha1", "press Q");
+        Assert.Equal(new[] { "", "", "key" }, inv.slots);
+        Assert.DoesNotContain(Engine.log, l => l.StartsWith("Exception"));
 
         Play.Do("face Note", "press F", "face Crate", "press F");
         Assert.Null(Named("Note").GetComponent<invPickup>());
         Assert.Equal("Nothing to grab here.", Label("InfoText"));
         Play.Do("face FoodStore", "press E", "face ApplePickup", "press F");
-        Assert.Equal(new[] { "key", "" }, inv.slots);
+        Assert.Equal(new[] { "key", "", "key" }, inv.slots);
     }
 
     [Fact]

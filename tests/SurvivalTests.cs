@@ -62,6 +62,8 @@ public class SurvivalTests
         PS.sat = 1;
         Play.Do("wait 9");
         Assert.Equal("You died on day 0 because you starved.", Label("Score"));
+        Play.Do("wait 8");
+        Assert.Single(Engine.log.FindAll(l => l == "die called"));
     }
 
     [Fact]
@@ -114,6 +116,9 @@ public class SurvivalTests
         Assert.Equal(4, globalVars.FPC.m_RunSpeed);
         Play.Do("wait 1.5");
         Assert.Equal(9, globalVars.FPC.m_RunSpeed);
+        st.multiplier = 2;
+        Play.Do("hold LeftShift", "wait 0.1");
+        Assert.Equal(18, globalVars.FPC.m_RunSpeed);
     }
 
     [Fact]
@@ -146,8 +151,8 @@ public class SurvivalTests
     [Fact]
     public void FoodFromTheWorldAndFromTheStore()
     {
-        Play.Start("main");
-        Play.Do("wait 0.1", "face Apple", "press E");
+        Play.StartMain();
+        Play.Do("face Apple", "press E");
         Assert.Equal(100, PS.sat);
         Assert.Null(GameObject.Find("Apple"));
 
@@ -162,6 +167,9 @@ public class SurvivalTests
         Assert.Equal(1, Count(food + "(Clone)"));
         Vector3 drop = GameObject.Find("FoodDropPoint").transform.position;
         Assert.Equal(drop + Vector3.up * 2, GameObject.Find(food + "(Clone)").transform.position);
+        Time.timeScale = 20;
+        Play.Do("wait 30");
+        Assert.NotEqual("Empty", Label("FoodText"));
         Play.Do("press E");
         Assert.True(globalVars.canvas.activeSelf);
         Assert.Null(GameObject.Find("FoodStoreMenu"));

@@ -28,6 +28,8 @@ public class WorldTests
         Assert.Equal(" because the staff tore you apart.", globalVars.PHP.deathCause);
         Play.Do("wait 40");
         Assert.Contains(ai.audio.AS.lastPlayed, ai.audio.idle);
+        Play.Do("press Alpha5", "wait 2");
+        Assert.False(ai.SHS.enabled);
 
         FurnitureHP cabinet = Play.Get<FurnitureHP>("Cabinet");
         ai.AttackFurniture(cabinet.gameObject);
